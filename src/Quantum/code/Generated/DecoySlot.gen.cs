@@ -1,0 +1,61 @@
+namespace Quantum
+{
+  using Quantum;
+  using Photon.Analyzer;
+  using Quantum.Core;
+  using Quantum.Collections;
+  using static Quantum.Statics;
+  using Photon.Deterministic;
+  using UnityEngine.Scripting;
+  using Byte = System.Byte;
+  using SByte = System.SByte;
+  using Int16 = System.Int16;
+  using UInt16 = System.UInt16;
+  using Int32 = System.Int32;
+  using UInt32 = System.UInt32;
+  using Int64 = System.Int64;
+  using UInt64 = System.UInt64;
+  using Boolean = System.Boolean;
+  using String = System.String;
+  using Object = System.Object;
+  using FlagsAttribute = System.FlagsAttribute;
+  using Math = System.Math;
+}
+namespace Quantum.Prototypes {
+  using Quantum;
+  using Photon.Analyzer;
+  using Quantum.Core;
+  using Quantum.Collections;
+  using static Quantum.Statics;
+  using Photon.Deterministic;
+  using UnityEngine.Scripting;
+  using Byte = System.Byte;
+  using SByte = System.SByte;
+  using Int16 = System.Int16;
+  using UInt16 = System.UInt16;
+  using Int32 = System.Int32;
+  using UInt32 = System.UInt32;
+  using Int64 = System.Int64;
+  using UInt64 = System.UInt64;
+  using Boolean = System.Boolean;
+  using String = System.String;
+  using Object = System.Object;
+  using FlagsAttribute = System.FlagsAttribute;
+  using Math = System.Math;
+  [System.Serializable()]
+  [PrototypeAttribute(typeof(Quantum.DecoySlot))]
+  public unsafe class DecoySlotPrototype : Quantum.StructPrototype {
+    public Quantum.QEnum8<Quantum.DecoyKind> Kind;
+    public Int32 PosX;
+    public Int32 PosY;
+    public Int32 SpawnedOnTurn;
+    public Int32 HP;
+    public void Materialize(Frame frame, ref Quantum.DecoySlot result, in PrototypeMaterializationContext context = default(PrototypeMaterializationContext)) {
+      result.Kind = (Quantum.DecoyKind)this.Kind;
+      result.PosX = this.PosX;
+      result.PosY = this.PosY;
+      result.SpawnedOnTurn = this.SpawnedOnTurn;
+      result.HP = this.HP;
+    }
+  }
+}

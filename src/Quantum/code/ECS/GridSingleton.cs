@@ -47,6 +47,12 @@ namespace Quantum
         return hash;
       }
     }
+    public static unsafe void Serialize(void* ptr, FrameSerializer serializer) {
+      var p = (GridSingleton*)ptr;
+      serializer.Stream.Serialize(&p->Height);
+      serializer.Stream.Serialize(&p->Width);
+      ((FixedArray<Quantum.Tile>)p->Tiles).Serialize(serializer, Quantum.Statics.SerializeTile);
+    }
   }
 }
 namespace Quantum.Prototypes {

@@ -55,6 +55,17 @@ namespace Quantum
         return hash;
       }
     }
+    public static unsafe void Serialize(void* ptr, FrameSerializer serializer) {
+      var p = (Obstacle*)ptr;
+      serializer.Stream.Serialize((Byte*)&p->Kind);
+      serializer.Stream.Serialize(&p->ExpiresOnTurn);
+      serializer.Stream.Serialize(&p->GridX);
+      serializer.Stream.Serialize(&p->GridY);
+      serializer.Stream.Serialize(&p->HP);
+      serializer.Stream.Serialize(&p->MaxHP);
+      serializer.Stream.Serialize(&p->OwnerPlayerIndex);
+      EntityRef.Serialize(&p->Owner, serializer);
+    }
   }
 }
 namespace Quantum.Prototypes {

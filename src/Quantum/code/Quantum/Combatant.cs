@@ -216,6 +216,63 @@ namespace Quantum
         return hash;
       }
     }
+    public static unsafe void Serialize(void* ptr, FrameSerializer serializer) {
+      var p = (Combatant*)ptr;
+      serializer.Stream.Serialize((Byte*)&p->Facing);
+      serializer.Stream.Serialize((Byte*)&p->CurrentMark);
+      serializer.Stream.Serialize((Byte*)&p->Class);
+      ((FixedArray<Quantum.SpellId>)p->CastsThisTurnLog).Serialize(serializer, Quantum.Statics.SerializeSpellId);
+      serializer.Stream.Serialize((Byte*)&p->LastCastSpellId);
+      serializer.Stream.Serialize(&p->BonusPANextTurn);
+      serializer.Stream.Serialize(&p->CastsThisTurnCount);
+      serializer.Stream.Serialize(&p->CastsThisTurnLoggedTurn);
+      serializer.Stream.Serialize(&p->DagueLanceeCountThisTurn);
+      serializer.Stream.Serialize(&p->DamageTakenThisRound);
+      serializer.Stream.Serialize(&p->EffondrementAnnouncedOnTurn);
+      serializer.Stream.Serialize(&p->GridX);
+      serializer.Stream.Serialize(&p->GridY);
+      serializer.Stream.Serialize(&p->HP);
+      serializer.Stream.Serialize(&p->HitsTakenLastRound);
+      serializer.Stream.Serialize(&p->HitsTakenThisRound);
+      serializer.Stream.Serialize(&p->LastAmeLaceeUsedOnTurn);
+      serializer.Stream.Serialize(&p->LastCastOnTurn);
+      serializer.Stream.Serialize(&p->LastCastSequence);
+      serializer.Stream.Serialize(&p->LastCastTargetX);
+      serializer.Stream.Serialize(&p->LastCastTargetY);
+      serializer.Stream.Serialize(&p->LastDagueLanceeOnTurn);
+      serializer.Stream.Serialize(&p->LastEffondrementUsedOnTurn);
+      serializer.Stream.Serialize(&p->LastEjectedSequence);
+      serializer.Stream.Serialize(&p->LastExecutionSpectraleUsedOnTurn);
+      serializer.Stream.Serialize(&p->LastFacingForcedOnTurn);
+      serializer.Stream.Serialize(&p->LastPasDansLOmbreOnTurn);
+      serializer.Stream.Serialize(&p->LastPermutationOnTurn);
+      serializer.Stream.Serialize(&p->LastResourceGainOnHitTurn);
+      serializer.Stream.Serialize(&p->LastTrapTriggeredOnTurn);
+      serializer.Stream.Serialize(&p->LastTraquenardUsedOnTurn);
+      serializer.Stream.Serialize(&p->LastVeninTickOnTurn);
+      serializer.Stream.Serialize(&p->LastVirusFatalUsedOnTurn);
+      serializer.Stream.Serialize(&p->MarkAppliedOnTurn);
+      serializer.Stream.Serialize(&p->MarkOwnerPlayer);
+      serializer.Stream.Serialize(&p->MarkTurnsLeft);
+      serializer.Stream.Serialize(&p->MaxHP);
+      serializer.Stream.Serialize(&p->MaxPA);
+      serializer.Stream.Serialize(&p->MaxPM);
+      serializer.Stream.Serialize(&p->OncePerMatchUsedFlags);
+      serializer.Stream.Serialize(&p->PA);
+      serializer.Stream.Serialize(&p->PM);
+      serializer.Stream.Serialize(&p->PMSpentLastTurn);
+      serializer.Stream.Serialize(&p->PlayerIndex);
+      serializer.Stream.Serialize(&p->PrescienceGainedThisTurn);
+      serializer.Stream.Serialize(&p->PutrefactionMarksGainedThisTurn);
+      serializer.Stream.Serialize(&p->RepresaillesReflectsLeft);
+      serializer.Stream.Serialize(&p->Resource);
+      serializer.Stream.SerializeBuffer(p->SpellCooldownLastTurn, 110);
+      serializer.Stream.Serialize(&p->StoicismeExpiresOnTurn);
+      serializer.Stream.Serialize(&p->VeninStacks);
+      EntityRef.Serialize(&p->EffondrementTargetEntity, serializer);
+      ((FixedArray<Quantum.Status>)p->Statuses).Serialize(serializer, Quantum.Statics.SerializeStatus);
+      ((FixedArray<Quantum.DecoySlot>)p->Decoys).Serialize(serializer, Quantum.Statics.SerializeDecoySlot);
+    }
   }
 }
 namespace Quantum.Prototypes {

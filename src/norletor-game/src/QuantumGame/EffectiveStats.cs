@@ -18,7 +18,7 @@ namespace Quantum
             int cost = def.PACost;
 
             // Ghostra Piege Tuile 0 PA si au moins 3 Decoy actifs sur la map.
-            if (def.Filter == TargetingFilter.TileWithLure && caster->Class == NorletorClass.Ghostra)
+            if (def.Filter == TargetingFilter.TileWithLure && caster->Class == NymoraClass.Ghostra)
             {
                 if (DecoyHelpers.CountActive(caster) >= 3)
                 {
@@ -27,7 +27,7 @@ namespace Quantum
             }
 
             // Soulrender premier cast du tour sur cible HP<70% : -1 PA.
-            if (caster->Class == NorletorClass.Soulrender &&
+            if (caster->Class == NymoraClass.Soulrender &&
                 targetHPRatio < 70 &&
                 SpellLimitsHelper.TotalCastsThisTurn(caster, currentTurn) == 0)
             {

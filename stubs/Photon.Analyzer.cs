@@ -1,0 +1,2 @@
+// Stand-in for the Photon Quantum engine: the analyzer namespace that the generated files import.
+namespace Photon.Analyzer { }

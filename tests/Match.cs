@@ -8,7 +8,8 @@ namespace Quantum.Tests {
     public readonly CallbackDispatcher Callbacks = new CallbackDispatcher();
     public readonly EventDispatcher Events = new EventDispatcher();
 
-    public Match(RuntimeConfig config = null, IDeterministicPlatformTaskRunner taskRunner = null) {
+    public Match(RuntimeConfig config = null, IDeterministicPlatformTaskRunner taskRunner = null, CallbackDispatcher callbacks = null) {
+      Callbacks = callbacks ?? Callbacks;
       Container = new SessionContainer(new DeterministicSessionConfig(), config ?? new RuntimeConfig());
       Container.Start(Parameters(), new DeterministicSessionArgs { Mode = DeterministicGameMode.Local }, taskRunner: taskRunner);
     }

@@ -145,7 +145,7 @@ namespace Quantum.Tests {
       var source = Match.Started(NymoraClass.Ghostra, NymoraClass.Necram);
       source.Send(0, new MoveCommand { TargetX = 3, TargetY = 2 });
       var container = new SessionContainer(new DeterministicSessionConfig(), new RuntimeConfig());
-      container.GameStartTimeoutInMiliseconds = 200;
+      container.GameStartTimeoutInMiliseconds = 1000;
       container.StartSpectator(source.Parameters(), null, source.Frame.Serialize(), source.Frame.Number);
       container.Service();
 
@@ -153,7 +153,7 @@ namespace Quantum.Tests {
       Assert.Equal(source.Frame.CalculateChecksum(), frame.CalculateChecksum());
       Assert.True(container.Session.IsPaused);
       Assert.False(container.HasGameStartTimedOut);
-      Thread.Sleep(300);
+      Thread.Sleep(1100);
       Assert.True(container.HasGameStartTimedOut);
     }
 

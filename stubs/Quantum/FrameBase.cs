@@ -202,8 +202,10 @@ namespace Quantum.Core {
       }
 
       public T* GetPointerSingleton<T>() where T : unmanaged, IComponentSingleton {
-        foreach (var pair in GetComponentBlockIterator<T>()) {
-          return pair.Component;
+        foreach (var slot in _f._entities) {
+          if (slot.Alive && slot.Components[ComponentTypeId<T>.Id] != IntPtr.Zero) {
+            return (T*)slot.Components[ComponentTypeId<T>.Id];
+          }
         }
         throw new InvalidOperationException($"No {typeof(T).Name} singleton");
       }

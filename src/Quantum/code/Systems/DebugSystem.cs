@@ -46,9 +46,13 @@ namespace Quantum {
             }
             break;
           }
-          case DebugApplyVeninCommand venin when CombatantSystem.Find(f, venin.PlayerIndex, out _) != null:
-            CombatantSystem.Find(f, venin.PlayerIndex, out _)->VeninStacks += venin.Stacks;
+          case DebugApplyVeninCommand venin: {
+            var target = CombatantSystem.Find(f, venin.PlayerIndex, out _);
+            if (target != null) {
+              target->VeninStacks += venin.Stacks;
+            }
             break;
+          }
           case DebugSpawnDecoyCommand decoy when GridHelpers.InBounds(grid, decoy.X, decoy.Y) && DecoyHelpers.FirstFree(sender) >= 0: {
             var lure = sender->Decoys.GetPointer(DecoyHelpers.FirstFree(sender));
             lure->Kind = DecoyKind.Lure;
@@ -58,9 +62,13 @@ namespace Quantum {
             lure->SpawnedOnTurn = turn;
             break;
           }
-          case DebugApplyStatusCommand status when CombatantSystem.Find(f, status.PlayerIndex, out _) != null:
-            StatusHelper.Apply(CombatantSystem.Find(f, status.PlayerIndex, out _), status.Kind, status.Magnitude, status.Turns, turn);
+          case DebugApplyStatusCommand status: {
+            var target = CombatantSystem.Find(f, status.PlayerIndex, out _);
+            if (target != null) {
+              StatusHelper.Apply(target, status.Kind, status.Magnitude, status.Turns, turn);
+            }
             break;
+          }
           case DebugSpawnTerrainCommand terrain when GridHelpers.InBounds(grid, terrain.X, terrain.Y): {
             var tile = grid->Tiles.GetPointer(GridHelpers.Index(grid, terrain.X, terrain.Y));
             tile->Terrain = terrain.Kind;
@@ -75,12 +83,14 @@ namespace Quantum {
             tile->TrapAppliedOnTurn = turn;
             break;
           }
-          case DebugApplyMarkCommand mark when CombatantSystem.Find(f, mark.PlayerIndex, out _) != null: {
+          case DebugApplyMarkCommand mark: {
             var target = CombatantSystem.Find(f, mark.PlayerIndex, out _);
-            target->CurrentMark = mark.Kind;
-            target->MarkTurnsLeft = mark.Turns;
-            target->MarkAppliedOnTurn = turn;
-            target->MarkOwnerPlayer = player;
+            if (target != null) {
+              target->CurrentMark = mark.Kind;
+              target->MarkTurnsLeft = mark.Turns;
+              target->MarkAppliedOnTurn = turn;
+              target->MarkOwnerPlayer = player;
+            }
             break;
           }
         }

@@ -56,7 +56,7 @@ namespace Quantum.Example {
             var command = Parse(words, out var player);
             game.SendCommand(player ?? state->ActivePlayerIndex, command);
           }
-        } catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
+        } catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException || e is ArgumentException) {
           Console.WriteLine($"Cannot read '{line}': {e.Message}");
           continue;
         }

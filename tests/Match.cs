@@ -15,7 +15,8 @@ namespace Quantum.Tests {
     }
 
     public QuantumGame.StartParameters Parameters() {
-      return new QuantumGame.StartParameters { AssetSerializer = new QuantumJsonSerializer(), CallbackDispatcher = Callbacks, EventDispatcher = Events };
+      var assets = new ResourceManagerStatic(new Map { Guid = new AssetGuid(2) }, new SimulationConfig { Guid = new AssetGuid(1) });
+      return new QuantumGame.StartParameters { AssetSerializer = new QuantumJsonSerializer(), CallbackDispatcher = Callbacks, EventDispatcher = Events, ResourceManager = assets };
     }
 
     /// <summary>Both players added and the combat started: player 0's turn 1.</summary>

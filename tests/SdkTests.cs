@@ -130,12 +130,14 @@ namespace Quantum.Tests {
       String seen = null;
       receiver.Callbacks.Subscribe<CallbackChecksumErrorFrameDump>(c => {
         var ghostra = CombatantSystem.Find(c.Frame, 0, out _);
-        seen = $"{c.ActorId} {c.Frame.Number} {ghostra->Class} {ghostra->GridY} {c.RuntimeConfig.Seed} {c.Context.SimulationConfig != null} {c.FrameDump.Contains("GridY=5")}";
+        var assets = c.Context.AssetDBChecksums;
+        seen = $"{c.ActorId} {c.Frame.Number} {ghostra->Class} {ghostra->GridY} {c.RuntimeConfig.Seed} {c.Context.SimulationConfig != null} {c.FrameDump.Contains("GridY=5")} {assets[0].Item0},{assets[1].Item0} {assets[0].Item1 != assets[1].Item1}";
       });
+      sender.Game.Configurations.Simulation.ChecksumErrorDumpOptions = SimulationConfigChecksumErrorDumpOptions.SendAssetDBChecksums;
       var frame = sender.Frame;
       receiver.Game.OnChecksumErrorFrameDump(1, frame.Number, sender.Game.Session.SessionConfig, sender.Game.Session.RuntimeConfig, frame.Serialize(), sender.Game.GetExtraErrorFrameDumpData(frame));
 
-      Assert.Equal($"1 {frame.Number} Ghostra 5 7 True True", seen);
+      Assert.Equal($"1 {frame.Number} Ghostra 5 7 True True 1,2 True", seen);
       Assert.Equal(receiverChecksum, receiver.Frame.CalculateChecksum());
       Assert.Equal(NymoraClass.Soulrender, receiver.Combatant(0)->Class);
     }

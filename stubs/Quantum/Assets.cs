@@ -64,8 +64,8 @@ namespace Quantum {
   public interface IGameResult { }
 
   public interface IResourceManager {
-    /// <summary>All assets, whatever T is.</summary>
-    List<AssetObject> LoadAllAssets<T>();
+    /// <summary>The assets of type T.</summary>
+    List<T> LoadAllAssets<T>() where T : AssetObject;
   }
 
   public class ResourceManagerStatic : IResourceManager {
@@ -75,7 +75,7 @@ namespace Quantum {
       _assets = assets.ToList();
     }
 
-    public List<AssetObject> LoadAllAssets<T>() => _assets.ToList();
+    public List<T> LoadAllAssets<T>() where T : AssetObject => _assets.OfType<T>().ToList();
   }
 
   public interface IAssetSerializer {

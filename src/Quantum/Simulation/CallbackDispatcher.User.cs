@@ -76,7 +76,7 @@ namespace Quantum  {
       SimulationConfig = game.Configurations.Simulation;
 
       if ((dumpOptions & SimulationConfigChecksumErrorDumpOptions.SendAssetDBChecksums) == SimulationConfigChecksumErrorDumpOptions.SendAssetDBChecksums) {
-        var assets = frame.Context.ResourceManager.LoadAllAssets<IResourceManager>();
+        var assets = frame.Context.ResourceManager.LoadAllAssets<AssetObject>();
         // this list will always have the same order no
         // matter where it is executed
         assets.Sort((a, b) => a.Guid.CompareTo(b.Guid));

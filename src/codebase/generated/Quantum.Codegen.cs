@@ -267,6 +267,14 @@ namespace Quantum {
         private static void SerializeCodeGen(void* ptr, FrameSerializer serializer) {
             var p = (_globals_*)ptr;
             serializer.Stream.Serialize(&p->Map.Id.Value);
+            serializer.Stream.Serialize(&p->DeltaTime);
+            serializer.Stream.Serialize(&p->NavMeshRegions);
+            serializer.Stream.Serialize(&p->PhysicsState2D);
+            serializer.Stream.Serialize(&p->PhysicsState3D);
+            serializer.Stream.Serialize(&p->RngSession);
+            serializer.Stream.Serialize(&p->FrameMetaData);
+            serializer.Stream.Serialize(&p->Systems);
+            serializer.Stream.Serialize(&p->PhysicsSettings);
             serializer.Stream.Serialize(&p->PlayerConnectedCount);
             p->input.Serialize(serializer, Statics.SerializeInput);
             serializer.Stream.SerializeBuffer(p->PlayerLastConnectionState.Bits, 1);

@@ -34,7 +34,7 @@ namespace Quantum
                 cost--;
                 if (cost < 1)
                 {
-                    cost = 1;
+                    cost = System.Math.Min(1, def.PACost);
                 }
             }
 
@@ -44,7 +44,7 @@ namespace Quantum
                 cost--;
                 if (cost < 1)
                 {
-                    cost = 1;
+                    cost = System.Math.Min(1, def.PACost);
                 }
             }
 

@@ -10,25 +10,25 @@ namespace Quantum  {
     /// </summary>
     protected static Dictionary<Type, Int32> GetBuiltInTypes() {
       var dictionary = new Dictionary<Type, Int32>();
-      dictionary.Add(typeof(CallbackChecksumComputed), 12);
-      dictionary.Add(typeof(CallbackChecksumError), 9);
-      dictionary.Add(typeof(CallbackChecksumErrorFrameDump), 10);
-      dictionary.Add(typeof(CallbackEventCanceled), 7);
-      dictionary.Add(typeof(CallbackEventConfirmed), 8);
-      dictionary.Add(typeof(CallbackGameDestroyed), 4);
-      dictionary.Add(typeof(CallbackGameInit), 1);
-      dictionary.Add(typeof(CallbackGameStarted), 2);
-      dictionary.Add(typeof(CallbackGameResynced), 3);
-      dictionary.Add(typeof(CallbackInputConfirmed), 11);
-      dictionary.Add(typeof(CallbackPollInput), 0);
-      dictionary.Add(typeof(CallbackSimulateFinished), 6);
-      dictionary.Add(typeof(CallbackUpdateView), 5);
-      dictionary.Add(typeof(CallbackPluginDisconnect), 13);
-      dictionary.Add(typeof(CallbackLocalPlayerAddConfirmed), 14);
-      dictionary.Add(typeof(CallbackLocalPlayerRemoveConfirmed), 16);
-      dictionary.Add(typeof(CallbackLocalPlayerAddFailed), 17);
-      dictionary.Add(typeof(CallbackLocalPlayerRemoveFailed), 15);
-      dictionary.Add(typeof(CallbackTaskProfilerReportGenerated), 18);
+      dictionary.Add(typeof(CallbackChecksumComputed), CallbackChecksumComputed.ID);
+      dictionary.Add(typeof(CallbackChecksumError), CallbackChecksumError.ID);
+      dictionary.Add(typeof(CallbackChecksumErrorFrameDump), CallbackChecksumErrorFrameDump.ID);
+      dictionary.Add(typeof(CallbackEventCanceled), CallbackEventCanceled.ID);
+      dictionary.Add(typeof(CallbackEventConfirmed), CallbackEventConfirmed.ID);
+      dictionary.Add(typeof(CallbackGameDestroyed), CallbackGameDestroyed.ID);
+      dictionary.Add(typeof(CallbackGameInit), CallbackGameInit.ID);
+      dictionary.Add(typeof(CallbackGameStarted), CallbackGameStarted.ID);
+      dictionary.Add(typeof(CallbackGameResynced), CallbackGameResynced.ID);
+      dictionary.Add(typeof(CallbackInputConfirmed), CallbackInputConfirmed.ID);
+      dictionary.Add(typeof(CallbackPollInput), CallbackPollInput.ID);
+      dictionary.Add(typeof(CallbackSimulateFinished), CallbackSimulateFinished.ID);
+      dictionary.Add(typeof(CallbackUpdateView), CallbackUpdateView.ID);
+      dictionary.Add(typeof(CallbackPluginDisconnect), CallbackPluginDisconnect.ID);
+      dictionary.Add(typeof(CallbackLocalPlayerAddConfirmed), CallbackLocalPlayerAddConfirmed.ID);
+      dictionary.Add(typeof(CallbackLocalPlayerRemoveConfirmed), CallbackLocalPlayerRemoveConfirmed.ID);
+      dictionary.Add(typeof(CallbackLocalPlayerAddFailed), CallbackLocalPlayerAddFailed.ID);
+      dictionary.Add(typeof(CallbackLocalPlayerRemoveFailed), CallbackLocalPlayerRemoveFailed.ID);
+      dictionary.Add(typeof(CallbackTaskProfilerReportGenerated), CallbackTaskProfilerReportGenerated.ID);
       return dictionary;
     }
 

@@ -24,9 +24,7 @@ namespace Quantum
     /// </summary>
     [Obsolete("No longer used. Convert to string using JsonUtility or IAssetSerializer.")]
     public string Dump() {
-      var s = "";
       var str = new System.Text.StringBuilder();
-      str.Append(s);
       str.Append("\n");
       str.AppendLine("Seed: " + Seed);
       str.AppendLine("Map.Guid: " + Map.ToString());

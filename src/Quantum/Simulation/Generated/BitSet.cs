@@ -205,13 +205,13 @@ namespace Quantum {
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Set(Int32 bit) {
       fixed (ulong* ptr = Bits) {
-        ptr[bit / SIZE] |= ((ulong)1 << (bit % SIZE));
+        ptr[bit / 64] |= ((ulong)1 << (bit % 64));
       }
     }
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Clear(Int32 bit) {
       fixed (ulong* ptr = Bits) {
-        ptr[bit / SIZE] &= ~((ulong)1 << (bit % SIZE));
+        ptr[bit / 64] &= ~((ulong)1 << (bit % 64));
       }
     }
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -223,7 +223,7 @@ namespace Quantum {
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public bool IsSet(Int32 bit) {
       fixed (ulong* ptr = Bits) {
-        return (ptr[bit / SIZE] & ((ulong)1 << (bit % SIZE))) != 0;
+        return (ptr[bit / 64] & ((ulong)1 << (bit % 64))) != 0;
       }
     }
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
